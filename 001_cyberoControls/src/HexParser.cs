@@ -334,16 +334,15 @@ namespace cybero.Controls
 
             if (value.Length >= 2)
             {
-                // value[0] is passed as the low nibble and value[1] as the high one, so "AB" gives
-                // 0xBA, the reverse of the string order used by ToArray. Characters after the
-                // second are ignored.
-                return HexParser.ToByte(value[0], value[1]);
+                // value[0] is the high nibble and value[1] the low one, so "AB" gives 0xAB, the
+                // string order used by ToArray. Characters after the second are ignored.
+                return HexParser.ToByte(value[1], value[0]);
             }
             else
             {
-                // A single character becomes the high nibble with a low nibble of zero, so "A"
-                // gives 0xA0.
-                return HexParser.ToByte('0', value[0]);
+                // A single character becomes the low nibble with a high nibble of zero, so "A"
+                // gives 0x0A.
+                return HexParser.ToByte(value[0], '0');
             }
         }
 
