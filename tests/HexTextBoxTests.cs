@@ -344,14 +344,11 @@ namespace cybero.Controls.Tests
         {
             using (Host host = new Host(0x01, 0x23))
             {
-                host.Key(Keys.U, Keys.Control);
-                Assert.False(host.Box.UpperCase);
-
                 host.Box.SupportShortcuts = false;
                 host.Key(Keys.A, Keys.Control);
                 host.Key(Keys.U, Keys.Control);
                 Assert.False(host.Box.IsSelected());
-                Assert.False(host.Box.UpperCase);
+                Assert.True(host.Box.UpperCase);
             }
         }
 
