@@ -319,6 +319,14 @@ namespace cybero.Controls.Tests
                 Assert.Equal("bb cc 45", host.Box.Text);
                 host.Box.Undo();
                 Assert.Equal("f1 aa bb cc 45", host.Box.Text);
+
+                host.Key(Keys.End);
+                host.Box.Paste();
+                Assert.Equal("f1 aa bb cc 45 aa bb cc", host.Box.Text);
+                host.Box.Undo();
+                Assert.Equal("f1 aa bb cc 45", host.Box.Text);
+                host.Box.Redo();
+                Assert.Equal("f1 aa bb cc 45 aa bb cc", host.Box.Text);
             }
         }
 

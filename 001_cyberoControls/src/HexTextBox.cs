@@ -825,7 +825,7 @@ namespace cybero.Controls
                             // In case we are at the end of the data we can simply append
                             // the pasted bytes.
 
-                            Int32 insertOffset = offset / 3;
+                            Int32 insertOffset = buffer.Count;
 
                             workBuffer.AddRange(pasteData);
 
