@@ -327,6 +327,12 @@ namespace cybero.Controls.Tests
                 Assert.Equal("f1 aa bb cc 45", host.Box.Text);
                 host.Box.Redo();
                 Assert.Equal("f1 aa bb cc 45 aa bb cc", host.Box.Text);
+
+                host.Box.Undo();
+                host.Key(Keys.Home);
+                host.Type("0");
+                host.Box.Redo();
+                Assert.Equal("01 aa bb cc 45", host.Box.Text);
             }
         }
 

@@ -166,18 +166,21 @@ namespace cybero.Controls
         /// </returns>
         public override String ToString()
         {
-            // LicenseManager.UsageMode can report Runtime inside the designer, so the process name
-            // is also checked; in a host process named "devenv" this returns the short label even
-            // at run time.
-            if (LicenseManager.UsageMode == LicenseUsageMode.Designtime || Process.GetCurrentProcess().ProcessName.ToUpper().Equals("DEVENV"))
+            using (Process process = Process.GetCurrentProcess())
             {
-                return "Caret Settings";
-            }
-            else
-            {
-                // Outside design time this returns object.ToString, which gives the full type
-                // name.
-                return base.ToString();
+                // LicenseManager.UsageMode can report Runtime inside the designer, so the process
+                // name is also checked; in a host process named "devenv" this returns the short
+                // label even at run time.
+                if (LicenseManager.UsageMode == LicenseUsageMode.Designtime || process.ProcessName.ToUpper().Equals("DEVENV"))
+                {
+                    return "Caret Settings";
+                }
+                else
+                {
+                    // Outside design time this returns object.ToString, which gives the full type
+                    // name.
+                    return base.ToString();
+                }
             }
         }
 

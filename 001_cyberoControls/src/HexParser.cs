@@ -25,10 +25,7 @@ namespace cybero.Controls
         /// </returns>
         public static bool IsHexDigit(Char value)
         {
-            // The null character counts as a hex digit here, so strings holding '\0' pass
-            // IsHexString; ToByte(Char, Char) then maps '\0' to nibble 0 because none of its
-            // ranges match.
-            return (('0' <= value && value <= '9') || ('a' <= value && value <= 'f') || ('A' <= value && value <= 'F') || '\0' == value);
+            return (('0' <= value && value <= '9') || ('a' <= value && value <= 'f') || ('A' <= value && value <= 'F'));
         }
 
         /// <summary>
@@ -411,9 +408,7 @@ namespace cybero.Controls
 
                             String sub = partial.Substring(current, followup - current).PadLeft(2, '0');
 
-                            // Pieces that fail to parse are dropped without notice. One that holds
-                            // '\0' passes IsHexString but fails here, so the output can be shorter
-                            // than the input suggests.
+                            // Pieces that fail to parse are dropped without notice.
                             if (Byte.TryParse(sub, ns, ci, out number))
                             {
                                 data.Add(number);

@@ -737,6 +737,7 @@ namespace cybero.Controls
                 buffer.RemoveRange(selStart, selLength);
 
                 undoStack.Push(new UndoItem(UndoItem.Action.Removed, selStart, selBuffer));
+                redoStack.Clear();
 
                 // For a forward selection the caret goes back to the start of the removed range. A
                 // backward selection keeps the current caret index, which SetCaretIndex clamps.
@@ -850,6 +851,9 @@ namespace cybero.Controls
                         }
                     }
 
+                    // A new edit drops what was undone before it.
+                    redoStack.Clear();
+
                     buffer = workBuffer;
 
                     this.SetCaretIndex(offset);
@@ -894,6 +898,7 @@ namespace cybero.Controls
                 buffer.RemoveRange(selStart, selLength);
 
                 undoStack.Push(new UndoItem(UndoItem.Action.Removed, selStart, selBuffer));
+                redoStack.Clear();
 
                 offset = selStart * 3;
 
@@ -1289,6 +1294,7 @@ namespace cybero.Controls
             Region clippingRegion = new Region(ClientRectangle);
             clippingRegion.Exclude(drawingBounds);
             args.Graphics.ExcludeClip(clippingRegion);
+            clippingRegion.Dispose();
 
             // Activate selection colour if something was selected. As the colors
             // are acquired from core .NET the selection color will be changed to
@@ -1524,7 +1530,7 @@ namespace cybero.Controls
         protected override Boolean ProcessCmdKey(ref Message message, Keys keys)
         {
             // Shift+F10 opens the context menu below the caret, the same as the Apps key.
-            if ((keys & Keys.F10) == Keys.F10 && (keys & Keys.Shift) == Keys.Shift)
+            if ((keys & Keys.KeyCode) == Keys.F10 && (keys & Keys.Shift) == Keys.Shift)
             {
                 Point location = this.GetCaretPosition();
                 location.Y += this.charSize.ToSize().Height;
@@ -2015,6 +2021,8 @@ namespace cybero.Controls
                 }
             }
 
+            redoStack.Clear();
+
             this.SetCaretIndex(offset);
 
             if (this.IsControl() && this.IsShift())
@@ -2057,6 +2065,7 @@ namespace cybero.Controls
                 buffer.RemoveRange(selStart, selLength);
 
                 undoStack.Push(new UndoItem(UndoItem.Action.Removed, selStart, selBuffer));
+                redoStack.Clear();
 
                 offset = selStart * 3;
 
@@ -2194,6 +2203,8 @@ namespace cybero.Controls
                         }
                     }
                 }
+
+                redoStack.Clear();
 
                 // The caret moves one column right after each nibble. From a low nibble this lands
                 // on the separator, and SetCaretIndex then skips forward to the next byte.
