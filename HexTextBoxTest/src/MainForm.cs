@@ -42,8 +42,8 @@ namespace HexTextBoxTest
       // The caret events are subscribed here rather than in InitializeComponent, so they only
       // start reporting after the designer has set Caret.Filling.
       this.hexTextBox.Caret.FillingChanged += new EventHandler<EventArgs>(this.Caret_FillingChanged);
-      this.hexTextBox.Caret.FullsizeChanged += (new EventHandler<EventArgs>(this.Caret_FullsizeChanged));
-      this.hexTextBox.Caret.OutlinedChanged += (new EventHandler<EventArgs>(this.Caret_OutlinedChanged));
+      this.hexTextBox.Caret.FullsizeChanged += new EventHandler<EventArgs>(this.Caret_FullsizeChanged);
+      this.hexTextBox.Caret.OutlinedChanged += new EventHandler<EventArgs>(this.Caret_OutlinedChanged);
 
       this.hexTextBox.Data = new byte[] {
         0x01, 0x23, 0x45, 0x67,

@@ -469,7 +469,7 @@ namespace cybero.Controls
                 {
                     // Each byte is written as two lowercase digits followed by the separator; for
                     // { 0x0A, 0xFF } with a blank separator this builds "0a ff ".
-                    result += String.Format("{0}{1}", Convert.ToString((Byte)entry, 16).PadLeft(2, '0'), separator);
+                    result += String.Format("{0}{1}", Convert.ToString(entry, 16).PadLeft(2, '0'), separator);
                 }
             }
 

@@ -25,7 +25,7 @@ namespace cybero.Controls
 
         private const String PLAIN_SEPARATOR = "Space";
 
-        private const Char DEFAULT_SEPARATOR = (Char)' ';
+        private const Char DEFAULT_SEPARATOR = ' ';
 
         // The following constants are based on MSDN Virtual-Key Codes.
 
@@ -759,8 +759,6 @@ namespace cybero.Controls
         {
             if (this.CanCopy())
             {
-                Int32 offset = this.caretIndex;
-
                 Int32 selStart = Math.Min(selAnchor, selActive) / 3;
                 Int32 selLength = (Math.Max(selAnchor, selActive) + 1) / 3 - selStart;
                 Byte[] selBuffer = new Byte[selLength];
@@ -1249,10 +1247,7 @@ namespace cybero.Controls
                             break;
 
                         case BorderStyle.FixedSingle:
-                            Color color = SystemColors.ControlDark;
-                            ButtonBorderStyle style = ButtonBorderStyle.Solid;
-
-                            ControlPaint.DrawBorder(args.Graphics, bounds, color, style);
+                            ControlPaint.DrawBorder(args.Graphics, bounds, SystemColors.ControlDark, ButtonBorderStyle.Solid);
                             break;
                     }
                 }
@@ -2617,7 +2612,7 @@ namespace cybero.Controls
 
         private Point GetCaretPosition()
         {
-            Point position = new Point();
+            Point position;
 
             NativeAccess.GetCaretPos(out position);
 
@@ -2909,8 +2904,7 @@ namespace cybero.Controls
                 // largest ASCII characters. Perhaps it would be nice to retrieve the largest
                 // character from the desired font instead.
 
-                SizeF size = new SizeF();
-                size = graphics.MeasureString("#", this.Font, 100, this.stringFormat);
+                SizeF size = graphics.MeasureString("#", this.Font, 100, this.stringFormat);
 
                 // Need this to ensure always addressing full pixels. SizeF might deliver
                 // something like 7.56 as character width which would mean the caret precision
