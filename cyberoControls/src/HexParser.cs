@@ -373,14 +373,14 @@ namespace cybero.Controls
                 // into its bytes in the system's default ANSI code page.
                 if (HexParser.IsHexString(raw, separator))
                 {
-                    String[] lines = raw.Split(separator);
+                    String[] groups = raw.Split(separator);
 
-                    foreach (String line in lines)
+                    foreach (String group in groups)
                     {
                         Int32 current = 0;
                         Int32 followup = 0;
 
-                        String partial = line;
+                        String partial = group;
 
                         // Odd-length groups are padded so that they split into whole bytes. A
                         // single digit is padded on the left, so "f" becomes 0x0F, but a longer

@@ -470,7 +470,7 @@ namespace cybero.Controls
             get
             {
                 // A plain space is reported as the name "Space", so the designer default matches.
-                if (this.GetSeparator() == ' ')
+                if (this.GetSeparator() == DEFAULT_SEPARATOR)
                 {
                     return PLAIN_SEPARATOR;
                 }
@@ -948,13 +948,13 @@ namespace cybero.Controls
                 // Scroll adjustment is intentionally +2 to take the width of
                 // caret into account.
 
-                Int32 caretWidth = this.GetCaretLimit() + 2;
+                Int32 caretSpace = this.GetCaretLimit() + 2;
                 Int32 nextCaretOffset = caretOffset;
 
                 // A negative value means the visible width is larger than the data still shown
                 // past caretOffset, leaving empty space on the right. The loop below then scrolls
                 // back one byte at a time until the data fills the view or the offset reaches 0.
-                Int32 maxCaretSpace = caretWidth - (nextCaretOffset + this.GetMaxVisible());
+                Int32 maxCaretSpace = caretSpace - (nextCaretOffset + this.GetMaxVisible());
 
                 if ((nextCaretOffset > 0) && (maxCaretSpace < 0))
                 {
@@ -1301,7 +1301,7 @@ namespace cybero.Controls
             Int32 selRelActive = selActive - caretOffset;
 
             Single selStart = Math.Min(selRelAnchor, selRelActive);
-            Single selLength = Math.Max(selRelAnchor, selRelActive);
+            Single selEnd = Math.Max(selRelAnchor, selRelActive);
             Char selSeparator = this.GetSeparator();
 
             Single xPos = xOffset;
@@ -1313,15 +1313,15 @@ namespace cybero.Controls
             // Note that as we are internally using an array, which is clipped to the
             // necessary values, there is no need to determine the current text value.
 
-            // Adjust internal selection length.
+            // Adjust internal selection end.
 
-            if (selRelActive < selRelAnchor && selLength < this.GetCaretLimit())
+            if (selRelActive < selRelAnchor && selEnd < this.GetCaretLimit())
             {
                 // When the selection runs right to left, the drawn end is trimmed back to a
                 // separator column (3n+2), so the highlight covers whole bytes only.
-                while (selLength % 3 != 2 && selLength > selStart)
+                while (selEnd % 3 != 2 && selEnd > selStart)
                 {
-                    selLength = Math.Max(selLength - 1, selStart);
+                    selEnd = Math.Max(selEnd - 1, selStart);
                 }
             }
 
@@ -1332,7 +1332,7 @@ namespace cybero.Controls
             RectangleF highlightRect = new RectangleF();
             highlightRect.X = xOffset + (selStart * stepX);
             highlightRect.Y = yOffset;
-            highlightRect.Width = (xOffset + (selLength * stepX)) - highlightRect.X;
+            highlightRect.Width = (xOffset + (selEnd * stepX)) - highlightRect.X;
             highlightRect.Height = stepY;
 
             if (drawSelection)
